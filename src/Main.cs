@@ -21,7 +21,8 @@ public class Main : MonoBehaviour {
 		}
 
 		config= ScriptableObject.CreateInstance<Params>();
-		keys = ScriptableObject.CreateInstance<KeyMap>();
+		// Kept across loads, so a held filtered key (Restart) does not reload every frame.
+		if (keys == null) keys = ScriptableObject.CreateInstance<KeyMap>();
 
 		// Throws if the scene has no root object named world with a World component.
 		world = GameObject.Find("/world").GetComponent<World>();
