@@ -75,7 +75,7 @@ public class JobTests {
 		Assert.Equal(spawn.entryNode, spawn.arriveRail.dstNode);
 		Assert.False(state.canMove || state.canLookAround);
 		Game.Run(10);
-		Assert.Contains(GUI.drawn, shown => shown.StartsWith("blank@"));
+		Assert.Contains("blank@0.90", GUI.drawn);
 		Game.Run(90);
 		Game.Near(spawn.entryNode.transform.position + 0.3f * Vector3.down, Game.position);
 		Assert.False(state.canMove);
@@ -185,9 +185,11 @@ public class JobTests {
 
 		Game.Run(40, KeyCode.W);
 		Assert.Equal(rail.dstNode, state.curNode);
-		Vector3 gap = rail.dstNode.transform.position - Game.position;
+		// W is locked at the rail's end: the player eases 5% of the way to the node instead.
+		Vector3 node = rail.dstNode.transform.position;
+		Game.player.transform.position = node - 0.5f * rail.transform.forward;
 		Game.Run(1, KeyCode.W);
-		Game.Near(rail.dstNode.transform.position - 0.95f * gap, Game.position, 0.001f);
+		Game.Near(node - 0.475f * rail.transform.forward, Game.position, 0.001f);
 		Game.Run(1, KeyCode.S);
 		Assert.Equal(rail, state.curRail);
 		Game.Run(1, KeyCode.Space);
@@ -206,7 +208,7 @@ public class JobTests {
 		float gap = (end - Game.position).magnitude;
 		Game.Run(50);
 		Assert.True((end - Game.position).magnitude < gap - 1);
-		Assert.Contains(GUI.drawn, shown => shown.StartsWith("blank@"));
+		Assert.Contains("blank@0.25", GUI.drawn);
 		Game.Run(98);
 		Assert.Equal("level2", Application.loadedLevelName);
 		Game.Run(4);
