@@ -61,16 +61,12 @@ namespace UnityEngine {
 				if (a.playing) a.Step();
 			}
 			Scene.Triggers();
-			GUI.color = Color.white;
-			GUI.drawn.Clear();
 			// As Unity's click event is followed by a repaint in the same frame.
 			if (GUI.click != null) {
-				Scene.SendAll("OnGUI");
+				Scene.OnGUI();
 				GUI.click = null;
-				GUI.color = Color.white;
-				GUI.drawn.Clear();
 			}
-			Scene.SendAll("OnGUI");
+			Scene.OnGUI();
 			while (Scene.doomed.Count > 0) {
 				Object o = Scene.doomed[0];
 				Scene.doomed.RemoveAt(0);
@@ -138,9 +134,11 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void SendAll(string name) {
+		internal static void OnGUI() {
+			GUI.color = Color.white;
+			GUI.drawn.Clear();
 			foreach (MonoBehaviour m in Live<MonoBehaviour>()) {
-				if (m.awoken) Send(m, name);
+				if (m.awoken) Send(m, "OnGUI");
 			}
 		}
 
