@@ -158,22 +158,18 @@ namespace UnityEngine {
 			go.transform.localRotation = src.transform.localRotation;
 			go.transform.localScale = src.transform.localScale;
 			foreach (Component c in src.components) {
-				if (!(c is Transform)) go.components.Add(c.CopyTo(go));
+				if (c is Transform) continue;
+				Component copy = c.CopyTo(go);
+				go.components.Add(copy);
+				if (copy is MonoBehaviour) pending.Add((MonoBehaviour)copy);
 			}
 			foreach (Transform child in src.transform.children) Copy(child.gameObject, go.transform);
 			return go;
 		}
 
-		// A new copy's behaviours get Awake at once, or after the level's build while it runs.
+		// A new copy's behaviours, pending since Copy, get Awake at once, or after the level's build while it runs.
 		internal static GameObject Wake(GameObject root) {
 			root.name += "(Clone)";
-			List<GameObject> all = new List<GameObject> { root };
-			for (int i = 0; i < all.Count; i++) {
-				foreach (Transform child in all[i].transform.children) all.Add(child.gameObject);
-				foreach (Component c in all[i].components) {
-					if (c is MonoBehaviour) pending.Add((MonoBehaviour)c);
-				}
-			}
 			if (!building) WakePending();
 			return root;
 		}
@@ -217,8 +213,9 @@ namespace UnityEngine {
 		// A controller overlaps a trigger box when its centre lies in the box grown by its radius.
 		internal static void Triggers() {
 			HashSet<Tuple<CharacterController, BoxCollider>> now = new HashSet<Tuple<CharacterController, BoxCollider>>();
+			List<BoxCollider> boxes = Live<BoxCollider>();
 			foreach (CharacterController cc in Live<CharacterController>()) {
-				foreach (BoxCollider box in Live<BoxCollider>()) {
+				foreach (BoxCollider box in boxes) {
 					if (box.isTrigger && box.Holds(cc.transform.position, cc.radius)) now.Add(Tuple.Create(cc, box));
 				}
 			}
