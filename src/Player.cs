@@ -170,6 +170,7 @@ public class Player : MonoBehaviour {
 			 * Free movement, basic cc standing/walking
 			 */
 			else if (charController.isGrounded) {
+				vel = Vector3.zero;
 				charController.SimpleMove(curSpeed);
 			}
 		}

@@ -107,6 +107,10 @@ public class JobTests {
 		Game.Run(100);
 		Assert.True(Game.player.charController.isGrounded);
 		Assert.Equal(1f, Game.position.y, 3);
+		// Walking off the ground's edge starts a new fall from rest, not at the landing speed.
+		Game.Run(22, KeyCode.W);
+		Assert.True(Game.position.x > 10);
+		Assert.InRange(Game.player.vel.y, -2f, -0.1f);
 	}
 
 	[Fact]
