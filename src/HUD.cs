@@ -25,7 +25,7 @@ public class HUD : MonoBehaviour {
 		crosshairs = new Dictionary<string, Texture2D>();
 		// Textures are keyed by asset name; the crosshair names used in OnGUI must exist in this
 		// folder.
-		foreach (Texture2D tex in (Texture2D[]) Resources.LoadAll<Texture2D>("HUD/crosshairs")) {
+		foreach (Texture2D tex in Resources.LoadAll<Texture2D>("HUD/crosshairs")) {
 			crosshairs[tex.name] = tex;
 		}
 

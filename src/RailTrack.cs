@@ -163,7 +163,7 @@ public class RailTrack : MonoBehaviour {
 	}
 
 	public void AddTrailsGroup(float dist) {
-		GameObject thisTrails = (GameObject) Instantiate((GameObject) Resources.Load("trailsGrp"));
+		GameObject thisTrails = (GameObject) Instantiate(Resources.Load("trailsGrp"));
 		thisTrails.transform.parent = transform;
 		thisTrails.transform.localPosition = Vector3.zero;
 		thisTrails.transform.localRotation = Quaternion.identity;
