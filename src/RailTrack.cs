@@ -59,7 +59,6 @@ public class RailTrack : MonoBehaviour {
 			thisRail = rail.gameObject;
 			thisRail.transform.position = newRailPos;
 			thisRail.transform.rotation = newRailRot;
-			thisRail = rail.gameObject;
 		}
 
 		// update  refs
