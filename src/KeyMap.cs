@@ -38,7 +38,7 @@ public class KeyMap : ScriptableObject {
 	/// Button and axis lookups go straight to the Unity input manager, not through the key map.
 	/// </summary>
 	public bool GetButton(string code) {return Input.GetButton(code);}
-	public float GetAxes(string axis) {return Input.GetAxis(axis);}
+	public float GetAxis(string axis) {return Input.GetAxis(axis);}
 
 
 

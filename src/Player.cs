@@ -58,8 +58,8 @@ public class Player : MonoBehaviour {
 		/*
 		 * Axes movements, mouse X-Y
 		 */
-		float deltaYaw = Main.keys.GetAxes("Mouse X");
-		float deltaPitch = Main.keys.GetAxes("Mouse Y");
+		float deltaYaw = Main.keys.GetAxis("Mouse X");
+		float deltaPitch = Main.keys.GetAxis("Mouse Y");
 
 		if (state.canLookAround) {
 			transform.Rotate(Main.config.Get("yaw") * deltaYaw * Vector3.up);
@@ -70,8 +70,8 @@ public class Player : MonoBehaviour {
 		 * Keyboard inputs
 		 * [WASD] with [shift] 
 		 */
-		float strafe = Main.keys.GetAxes("Horizontal");
-		float step = Main.keys.GetAxes("Vertical");
+		float strafe = Main.keys.GetAxis("Horizontal");
+		float step = Main.keys.GetAxis("Vertical");
 
 		// camera relative inputs for walk/strafe speeds
 		Vector3 curSpeed = new Vector3(Main.config.Get("strafeSpeed") * strafe, 0f, Main.config.Get("stepSpeed") * step);
