@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class JobTests {
+public class PlayTests {
 	static State state { get { return Game.player.state; } }
 
 	[Fact]
